@@ -73,6 +73,7 @@ public partial class DocumentoTramite_Form : System.Web.UI.Page
 
     protected void btn_Nuevo_Click(object sender, EventArgs e)
     {
+        hdnId.Value = new Caltavan.SGCPD.BL.TramiteBL().TraerIdDocumento_Temp(txt_Codigo.Text);
         CargarData();
     }
 

@@ -1,0 +1,8 @@
+public enum Modo
+{
+    Ninguno,
+    Nuevo,
+    Editar,
+    Listar,
+    Vista
+}

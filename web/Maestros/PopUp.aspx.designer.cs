@@ -1,0 +1,4 @@
+public partial class Maestros_PopUp
+{
+    protected System.Web.UI.WebControls.Button btn_Cancelar;
+}
