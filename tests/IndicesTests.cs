@@ -131,7 +131,7 @@ public class IndicesTests
         var b = new Navegador();
         b.Abrir(Pagina);
         b.Enviar("btn_Nuevo");
-        b.Postear(null, null, null, (b.Nombre("ImageButton2") + ".x", "1"), (b.Nombre("ImageButton2") + ".y", "1"));
+        b.Postear(null, null, null, null, (b.Nombre("ImageButton2") + ".x", "1"), (b.Nombre("ImageButton2") + ".y", "1"));
         var dia = System.Text.RegularExpressions.Regex.Match(b.Html, @"__doPostBack\('([^']*Calendar1)','(\d+)'\)""[^>]*>15<");
         b.Evento(dia.Groups[1].Value, dia.Groups[2].Value);
         Assert.Equal(new DateTime(2000, 1, 1).AddDays(int.Parse(dia.Groups[2].Value)).ToString("dd/MM/yyyy"), b.Valor("txt_Fecha"));

@@ -57,12 +57,12 @@ public class Navegador
         return campos;
     }
 
-    public string Enviar(string boton, params (string, string)[] valores) => Postear(boton, null, null, valores);
+    public string Enviar(string boton, params (string, string)[] valores) => Postear(boton, null, null, null, valores);
 
     public string Evento(string control, string argumento, params (string, string)[] valores) =>
-        Postear(null, null, null, valores.Append(("__EVENTTARGET", Nombre(control))).Append(("__EVENTARGUMENT", argumento)).ToArray());
+        Postear(null, null, null, null, valores.Append(("__EVENTTARGET", Nombre(control))).Append(("__EVENTARGUMENT", argumento)).ToArray());
 
-    public string Postear(string boton, string archivo, byte[] datos, params (string, string)[] valores)
+    public string Postear(string boton, string archivo, string nombre, byte[] datos, params (string, string)[] valores)
     {
         var campos = Campos();
         foreach (var (campo, valor) in valores)
@@ -73,7 +73,7 @@ public class Navegador
         foreach (var campo in campos)
             contenido.Add(new StringContent(campo.Value), campo.Key);
         if (archivo != null)
-            contenido.Add(new ByteArrayContent(datos), Nombre(archivo), archivo + ".txt");
+            contenido.Add(new ByteArrayContent(datos), Nombre(archivo), nombre);
         string accion = Atributo(Regex.Match(Html, "<form[^>]*>").Value, "action");
         return Leer(cliente.PostAsync(new Uri(Respuesta.RequestMessage.RequestUri, accion), contenido).Result);
     }
