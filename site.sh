@@ -41,7 +41,7 @@ XML
 daemon off; user root; pid $RUN/nginx.pid; error_log $RUN/nginx.log;
 events {}
 http {
-  access_log off; client_max_body_size 50m; client_body_temp_path $RUN/body; fastcgi_temp_path $RUN/fastcgi;
+  access_log off; charset utf-8; client_max_body_size 50m; client_body_temp_path $RUN/body; fastcgi_temp_path $RUN/fastcgi;
   proxy_temp_path $RUN/proxy; uwsgi_temp_path $RUN/uwsgi; scgi_temp_path $RUN/scgi;
   server {
     listen 127.0.0.1:$PORT; root $WEB;
