@@ -10,9 +10,9 @@
 <asp:CommandField ShowSelectButton="true" />
 <asp:BoundField DataField="Id" HeaderText="Codigo" />
 <asp:BoundField DataField="IdDocumento" HeaderText="Indice" />
-<asp:BoundField DataField="Descripcion" HeaderText="Descripcion" />
-<asp:BoundField DataField="Ruta" HeaderText="Ruta" />
-<asp:BoundField DataField="NombreArchivo" HeaderText="Archivo" />
+<asp:BoundField DataField="Descripcion" HtmlEncode="false" ConvertEmptyStringToNull="false" HeaderText="Descripcion" />
+<asp:BoundField DataField="Ruta" HtmlEncode="false" ConvertEmptyStringToNull="false" HeaderText="Ruta" />
+<asp:BoundField DataField="NombreArchivo" HtmlEncode="false" ConvertEmptyStringToNull="false" HeaderText="Archivo" />
 <asp:ButtonField CommandName="Delete" Text="Descargar" />
 <asp:TemplateField><ItemTemplate>
 <asp:CheckBox ID="chk_Sel" runat="server" />

@@ -14,12 +14,12 @@ Codigo: <asp:TextBox ID="txt_IndiceCod" runat="server" />
 <asp:BoundField DataField="TipoDocumento" HeaderText="Tipo" />
 <asp:BoundField DataField="IdArea" />
 <asp:BoundField DataField="Area" HeaderText="Area" />
-<asp:BoundField DataField="Titulo" HeaderText="Titulo" />
+<asp:BoundField DataField="Titulo" HtmlEncode="false" ConvertEmptyStringToNull="false" HeaderText="Titulo" />
 <asp:BoundField DataField="Fecha" HeaderText="Fecha" DataFormatString="{0:d}" />
-<asp:BoundField DataField="PalabrasClave" />
-<asp:BoundField DataField="Destinatario" />
-<asp:BoundField DataField="Emisor" HeaderText="Emisor" />
-<asp:BoundField DataField="Numero" HeaderText="Numero" />
+<asp:BoundField DataField="PalabrasClave" HtmlEncode="false" ConvertEmptyStringToNull="false" />
+<asp:BoundField DataField="Destinatario" HtmlEncode="false" ConvertEmptyStringToNull="false" />
+<asp:BoundField DataField="Emisor" HtmlEncode="false" ConvertEmptyStringToNull="false" HeaderText="Emisor" />
+<asp:BoundField DataField="Numero" HtmlEncode="false" ConvertEmptyStringToNull="false" HeaderText="Numero" />
 <asp:HyperLinkField Text="Archivos" DataNavigateUrlFields="IdDocumento" DataNavigateUrlFormatString="Archivos_Form.aspx?idDoc={0}" />
 <asp:HyperLinkField Text="Temas" DataNavigateUrlFields="IdDocumento" DataNavigateUrlFormatString="TemasIndices_Form.aspx?idDoc={0}" />
 <asp:TemplateField><ItemTemplate>
@@ -61,9 +61,9 @@ Nombre: <anthem:TextBox ID="txt_NombreArchivo" runat="server" />
 <asp:CommandField ShowSelectButton="true" />
 <asp:BoundField DataField="Id" HeaderText="Codigo" />
 <asp:BoundField DataField="IdDocumento" />
-<asp:BoundField DataField="Descripcion" HeaderText="Descripcion" />
-<asp:BoundField DataField="Ruta" HeaderText="Ruta" />
-<asp:BoundField DataField="NombreArchivo" />
+<asp:BoundField DataField="Descripcion" HtmlEncode="false" ConvertEmptyStringToNull="false" HeaderText="Descripcion" />
+<asp:BoundField DataField="Ruta" ConvertEmptyStringToNull="false" HeaderText="Ruta" />
+<asp:BoundField DataField="NombreArchivo" HtmlEncode="false" ConvertEmptyStringToNull="false" />
 <asp:HyperLinkField Text="Ver" DataNavigateUrlFields="IdDocumento" DataNavigateUrlFormatString="Archivos_Form.aspx?idDoc={0}" />
 <asp:TemplateField><ItemTemplate>
 <asp:CheckBox ID="chk_Sel" runat="server" />

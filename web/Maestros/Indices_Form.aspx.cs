@@ -507,8 +507,8 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
         txt_CodArchivo.Text = gvw_adjuntos.Rows[gvw_adjuntos.SelectedIndex].Cells[1].Text;
 
         txt_DesArchivo.Text = gvw_adjuntos.Rows[gvw_adjuntos.SelectedIndex].Cells[3].Text;
-        // The grid HTML-encodes cell text, so the path is decoded before editing; the other cells
-        // are copied as rendered.
+        // Only the path's column HTML-encodes its text, so the path is decoded before editing; the
+        // other cells are copied as they are.
         txt_rutaarchivo.Text = Server.HtmlDecode(gvw_adjuntos.Rows[gvw_adjuntos.SelectedIndex].Cells[4].Text);
         txt_NombreArchivo.Text = gvw_adjuntos.Rows[gvw_adjuntos.SelectedIndex].Cells[5].Text;
         txt_CodArchivo.UpdateAfterCallBack = true;
