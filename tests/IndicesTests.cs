@@ -37,7 +37,7 @@ public class IndicesTests
     [Fact]
     public void BuscaPorCodigoYPagina()
     {
-        Navegador.Sql("delete from indices; insert into indices (iddocumento, titulo) select g, 'R'||g from generate_series(1,12) g");
+        Navegador.Sql("delete from archivos; delete from indicestemas; delete from indices; insert into indices (iddocumento, titulo) select g, 'R'||g from generate_series(1,12) g");
         var b = new Navegador();
         b.Abrir(Pagina);
         Assert.Equal(10, b.Filas("gvw_Datos").Count);
@@ -69,7 +69,7 @@ public class IndicesTests
     [Fact]
     public void EliminaEnElFormularioYLosMarcados()
     {
-        Navegador.Sql("delete from indices");
+        Navegador.Sql("delete from archivos; delete from indicestemas; delete from indices");
         var b = new Navegador();
         Crear(b, "Uno");
         b.Enviar("btn_cancelar");
