@@ -1,6 +1,6 @@
 using Xunit;
 
-// The forms read the selected row back from the grids: accents, "N°" and empty fields must come back as typed.
+// The forms read the selected row back from the grids: accents, "N°" and empty fields must come back as typed, and NULL ones (as a bulk load leaves them) as empty.
 public class TextoTests
 {
     [Fact]
@@ -18,6 +18,7 @@ public class TextoTests
         b.Evento("gvw_adjuntos", "Select$0");
         b.Enviar("btn_Aceptararchivo");
         Assert.Equal("Registro actualizado correctamente", b.Alerta());
+        Navegador.Sql("update indices set palabrasclave = null, destinatario = null where iddocumento = " + codigo);
         b.Enviar("btn_cancelar");
         b.Enviar("btn_Editar", ("txt_IndiceCod", codigo));
         b.Evento("gvw_Datos", "Select$0");

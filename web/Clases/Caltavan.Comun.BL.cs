@@ -40,7 +40,8 @@ namespace Caltavan.Comun.BL
                     {
                         PropertyInfo propiedad = typeof(T).GetProperty(lector.GetName(i),
                             BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
-                        if (propiedad != null && !lector.IsDBNull(i))
+                        // A NULL text column comes back as empty text (DBNull converts to "").
+                        if (propiedad != null && (!lector.IsDBNull(i) || propiedad.PropertyType == typeof(string)))
                             propiedad.SetValue(objE, Convert.ChangeType(lector.GetValue(i), propiedad.PropertyType), null);
                     }
                     lista.Add(objE);
