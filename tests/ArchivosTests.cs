@@ -58,7 +58,7 @@ public class ArchivosTests
         Assert.Contains("window.open('Descargar_Form.aspx');", b.Html);
         b.Abrir("Maestros/Descargar_Form.aspx");
         Assert.Equal("contenido del acta", b.Html);
-        Assert.Equal("attachment; filename=acta.txt", b.Respuesta.Content.Headers.GetValues("content-disposition").Single());
+        Assert.Equal("attachment; filename=\"acta.txt\"", b.Respuesta.Content.Headers.GetValues("content-disposition").Single());
         b.Abrir("Maestros/Archivos_Form.aspx?idDoc=900&from=1");
         b.Evento("gvw_Datos", "Delete$1");
         b.Abrir("Maestros/Descargar_Form.aspx");

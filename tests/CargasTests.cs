@@ -20,6 +20,8 @@ public class CargasTests
         string carpeta = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(Path.Combine(carpeta, "Acta N° 00000101.txt"), "uno");
         File.WriteAllText(Path.Combine(carpeta, "Acta N° 00000102.txt"), "dos");
+        File.WriteAllText(Path.Combine(carpeta, "Acta 103.txt"), "sin numero");
+        File.WriteAllText(Path.Combine(carpeta, "Acta N° 104.txt"), "numero corto");
         int libros = Directory.GetFiles(Carpeta()).Length;
         string tablas = "select count(*) from pg_tables where tablename like 'imp_%'", antes = Navegador.Sql(tablas);
         string maximo = Navegador.Sql("select coalesce(max(iddocumento), 0) from indices");
@@ -30,6 +32,16 @@ public class CargasTests
         Assert.Equal(libros, Directory.GetFiles(Carpeta()).Length);
         var filas = Navegador.Sql($"select i.titulo||'|'||i.idtipo||'|'||a.nombrearchivo||'|'||a.ruta from indices i join archivos a on a.iddocumento = i.iddocumento where i.iddocumento > {maximo} order by i.iddocumento").Split('\n');
         Assert.Equal(new[] { $"Carga uno|1|Acta N° 00000101.txt|{carpeta}/Acta N° 00000101.txt", $"Carga dos|2|Acta N° 00000102.txt|{carpeta}/Acta N° 00000102.txt" }, filas);
+        Assert.Equal("Acta 103.txt|\nActa N° 00000101.txt|00000101\nActa N° 00000102.txt|00000102\nActa N° 104.txt|104.txt",
+            Navegador.Sql($"select nombrearchivo||'|'||descripcion from archivos where ruta like '{carpeta}/%' order by descripcion"));
+        // A second press of Aceptar finds the load's tables dropped; each failed command gives its connection back.
+        string conexiones = "select count(*) from pg_stat_activity where backend_type = 'client backend'";
+        b.Enviar("btn_Aceptar", ("txtFolder", carpeta));
+        string abiertas = Navegador.Sql(conexiones);
+        for (int i = 0; i < 3; i++)
+            b.Enviar("btn_Aceptar", ("txtFolder", carpeta));
+        Assert.Contains("_adjuntos", b.Html);
+        Assert.Equal(abiertas, Navegador.Sql(conexiones));
     }
 
     [Fact]

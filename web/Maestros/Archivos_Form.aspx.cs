@@ -241,6 +241,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", (Page)this);
+                    CargarData();
                     return;
                 }
 
@@ -294,7 +295,8 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
 
     }
     protected void gvw_Datos_RowCommand(object sender, GridViewCommandEventArgs e) {
-        
+        // A pager button's argument is a page, not a row.
+        if (e.CommandName.Equals("Page")) return;
 
         int rowIndex = Convert.ToInt32(e.CommandArgument);
         String idDoc= gvw_Datos.Rows[rowIndex].Cells[0].Text;

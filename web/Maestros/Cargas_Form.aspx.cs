@@ -214,10 +214,11 @@ public partial class Maestros_Cargas_Form : System.Web.UI.Page
 
             int Index2 = ruta.Length - firstIndex;
 
-            string CodigoDocumento = ruta.Substring(firstIndex + 2, Index2 - 2);
+            // A name without a number marker gives no code.
+            string CodigoDocumento = firstIndex == -1 ? string.Empty : ruta.Substring(firstIndex + 2, Index2 - 2);
             CodigoDocumento = CodigoDocumento.Trim();
 
-            CodigoDocumento = CodigoDocumento.Substring(0, 8);
+            CodigoDocumento = CodigoDocumento.Substring(0, Math.Min(8, CodigoDocumento.Length));
 
             ExecuteCommand(cmd, carpeta, 0, CodigoDocumento, fileInf.FullName, NombreArchivo);
 
@@ -338,17 +339,18 @@ public partial class Maestros_Cargas_Form : System.Web.UI.Page
 
     private void ExecuteCommand(string cmdStr, params object[] values)
     {
-        SqlConnection myConnection = new
-          SqlConnection(ConfigurationManager.ConnectionStrings["SIA_DB"].ToString());
-
-        SqlCommand myCommand = new SqlCommand(cmdStr, myConnection);
-        for (int i = 0; i < values.Length; i++)
+        using (SqlConnection myConnection = new
+          SqlConnection(ConfigurationManager.ConnectionStrings["SIA_DB"].ToString()))
         {
-            myCommand.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+            SqlCommand myCommand = new SqlCommand(cmdStr, myConnection);
+            for (int i = 0; i < values.Length; i++)
+            {
+                myCommand.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+            }
+            myConnection.Open();
+            myCommand.ExecuteNonQuery();
+            myConnection.Close();
         }
-        myConnection.Open();
-        myCommand.ExecuteNonQuery();
-        myConnection.Close();
     }
 
     #region contenido del formulario

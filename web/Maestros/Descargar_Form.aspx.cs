@@ -22,9 +22,8 @@ public partial class Maestros_Descargar_Form : System.Web.UI.Page
             return;
         }
 
-        // The name from the session is sent unquoted, so a name with spaces may be cut short by
-        // the browser.
-        Response.AppendHeader("content-disposition", "attachment; filename=" + filename);
+        // The name is quoted, so a name with spaces or commas reaches the browser whole.
+        Response.AppendHeader("content-disposition", "attachment; filename=\"" + filename + "\"");
         Response.WriteFile(rutaFile);
         // Ends the response so no page markup is appended to the file bytes.
         Response.End();

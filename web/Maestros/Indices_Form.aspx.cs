@@ -279,8 +279,8 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
     {
         try
         {
-            // Insert and update are two separate if blocks, so after an insert sets modoForm to
-            // Editar the second block runs in the same click.
+            // An insert sets modoForm to Editar; the else keeps the same click from updating
+            // the new record again.
             if (modoForm == Modo.Nuevo)
             {
 
@@ -298,7 +298,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
                 CambiarVista();
 
             }
-            if (modoForm == Modo.Editar)
+            else if (modoForm == Modo.Editar)
             {
                 objIndicesBL.ActualizarIndices(LeerEntidad());
                 Mensaje.MessageBox(Constantes.TraerMensajeActualizacion(), this);
@@ -486,8 +486,8 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
-                    // Returning here also skips CargarData, so the grid is not rebound after a
-                    // partial bulk delete.
+                    // The grid is rebound after a partial bulk delete too.
+                    CargarData();
                     return;
                 }
             }
@@ -618,6 +618,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
+                    CargarArchivos();
                     return;
                 }
             }
@@ -736,6 +737,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
+                    CargarTemas();
                     return;
                 }
             }
