@@ -65,8 +65,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", (Page)this);
-                    CargarData();
-                    return;
+                    break;
                 }
 
             }

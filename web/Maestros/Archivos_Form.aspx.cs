@@ -241,8 +241,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", (Page)this);
-                    CargarData();
-                    return;
+                    break;
                 }
 
             }

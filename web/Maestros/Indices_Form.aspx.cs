@@ -480,15 +480,14 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
                 try
                 {
                     // Each checked row is deleted on its own call, so on the first failure the
-                    // loop returns and rows deleted before it stay deleted.
+                    // loop stops and rows deleted before it stay deleted.
                     objIndicesBL.EliminarIndices(Convert.ToInt32(gvw_Datos.Rows[i].Cells[1].Text));
                 }
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
-                    // The grid is rebound after a partial bulk delete too.
-                    CargarData();
-                    return;
+                    // The break still rebinds the grid below after a partial bulk delete.
+                    break;
                 }
             }
 
@@ -618,8 +617,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
-                    CargarArchivos();
-                    return;
+                    break;
                 }
             }
 
@@ -737,8 +735,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
-                    CargarTemas();
-                    return;
+                    break;
                 }
             }
 

@@ -248,8 +248,7 @@ public partial class Maestros_TemasIndices_Form : System.Web.UI.Page
                 catch (Exception ex)
                 {
                     Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
-                    CargarData();
-                    return;
+                    break;
                 }
             }
         }
