@@ -56,7 +56,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
     {
         for (int i = 0; i < gvw_Datos.Rows.Count; i++)
         {
-            if (((CheckBox)(gvw_Datos.Rows[i].Cells[4].Controls[1])).Checked)
+            if (((CheckBox)gvw_Datos.Rows[i].Cells[4].Controls[1]).Checked)
             {
                 try
                 {
@@ -64,7 +64,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
                 }
                 catch (Exception ex)
                 {
-                    Mensaje.MessageBox("Error al eliminar, consulte a su administrador", (Page)this);
+                    Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
                     break;
                 }
 
@@ -187,8 +187,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
 
 		private DocumentoAdjunto_Temp LeerEntidad()
 		{
-			DocumentoAdjunto_Temp docuAdjunto = null;
-			return docuAdjunto;
+			return null;
 		}
 	  #endregion
 
@@ -211,7 +210,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
        }
        catch (Exception ex1)
        {
-           Mensaje.MessageBox(Constantes.TraerMensajeError(), (Page)this);
+           Mensaje.MessageBox(Constantes.TraerMensajeError(), this);
        }         
        try
        {
@@ -230,7 +229,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
 		catch(Exception ex)
 		{
  
-                   Mensaje.MessageBox(Constantes.TraerMensajeError(), (Page)this);    
+                   Mensaje.MessageBox(Constantes.TraerMensajeError(), this);    
         }
     }
 
@@ -286,7 +285,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
 		catch(Exception ex)
 		{
  
-                   Mensaje.MessageBox(Constantes.TraerMensajeError(), (Page)this);    
+                   Mensaje.MessageBox(Constantes.TraerMensajeError(), this);    
 		}
 	}
 	#endregion

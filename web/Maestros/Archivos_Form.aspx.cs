@@ -19,7 +19,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
   #endregion
     #region Properties
     public MasterPages_Logon Master {
-      get { return ((MasterPages_Logon)(base.Master)); }
+      get { return (MasterPages_Logon)base.Master; }
 
     }
     public Modo modoForm
@@ -89,8 +89,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
     }
 	private void CargarData()
 	{
-        int idDocumento;
-          idDocumento = Convert.ToInt32(this.Page.Request.QueryString["idDoc"].ToString());
+        int idDocumento = Convert.ToInt32(this.Page.Request.QueryString["idDoc"].ToString());
         gvw_Datos.DataSource = objArchivosBL.ListarArchivos(idDocumento);
 		gvw_Datos.DataBind();
 
@@ -181,7 +180,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
 			if (modoForm.Equals(Modo.Editar))
 			{
 				objArchivosBL.ActualizarArchivos(LeerEntidad());
-                Mensaje.MessageBox(Constantes.TraerMensajeActualizacion(), (Page)this);
+                Mensaje.MessageBox(Constantes.TraerMensajeActualizacion(), this);
 			}
 			LimpiarControles();
 			modoForm=Modo.Listar;
@@ -190,7 +189,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
 		}
 		catch(Exception ex)
 		{
-           Mensaje.MessageBox(Constantes.TraerMensajeError(), (Page)this);    
+           Mensaje.MessageBox(Constantes.TraerMensajeError(), this);    
 		}
 	}
 
@@ -232,7 +231,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
 	{
         for (int i = 0; i < gvw_Datos.Rows.Count; i++)
         {
-            if (((CheckBox)(gvw_Datos.Rows[i].Cells[7].Controls[1])).Checked)
+            if (((CheckBox)gvw_Datos.Rows[i].Cells[7].Controls[1]).Checked)
             {
                 try
                 {
@@ -240,7 +239,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
                 }
                 catch (Exception ex)
                 {
-                    Mensaje.MessageBox("Error al eliminar, consulte a su administrador", (Page)this);
+                    Mensaje.MessageBox("Error al eliminar, consulte a su administrador", this);
                     break;
                 }
 
@@ -272,14 +271,14 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
 		try
 		{
 			objArchivosBL.EliminarArchivos(idArchivos);
-            Mensaje.MessageBox(Constantes.TraerMensajeEliminacion(), (Page)this);
+            Mensaje.MessageBox(Constantes.TraerMensajeEliminacion(), this);
 			modoForm=Modo.Listar;
 			CambiarVista();
 			ActualizarData();
 		}
 		catch(Exception ex)
 		{
-           Mensaje.MessageBox(Constantes.TraerMensajeError(), (Page)this);    
+           Mensaje.MessageBox(Constantes.TraerMensajeError(), this);    
 		}
 	}
 	#endregion
@@ -290,7 +289,7 @@ public partial class Maestros_Archivos_Form : System.Web.UI.Page {
         Session["exportFile"] =ruta;
         Session["file"] = file;
 
-        Anthem.Manager.RegisterClientScriptBlock(this.GetType(), "_msg_", String.Format("window.open('Descargar_Form.aspx');"), true);
+        Anthem.Manager.RegisterClientScriptBlock(this.GetType(), "_msg_", "window.open('Descargar_Form.aspx');", true);
 
     }
     protected void gvw_Datos_RowCommand(object sender, GridViewCommandEventArgs e) {

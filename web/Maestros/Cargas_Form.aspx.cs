@@ -196,9 +196,7 @@ public partial class Maestros_Cargas_Form : System.Web.UI.Page
             string carpeta = idTemporal.ToString();
 
 
-            string NombreArchivo;
-
-            NombreArchivo = fileInf.Name;
+            string NombreArchivo = fileInf.Name;
             ruta = fileInf.Name;
 
             cmd = "Insert Into " + tblTemp_Adjuntos;

@@ -76,9 +76,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
         lbx_Archivos.DataBind();
 
 
-        int iddoc;
-        iddoc = Convert.ToInt32(txt_Codigo.Text);
-        gvw_adjuntos.DataSource = objArchivosBL.ListarArchivos(iddoc);
+        gvw_adjuntos.DataSource = objArchivosBL.ListarArchivos(Convert.ToInt32(txt_Codigo.Text));
         gvw_adjuntos.DataBind();
     }
     private void CargarCombos()
@@ -119,8 +117,6 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
             e.Row.Cells[9].Style.Add(HtmlTextWriterStyle.Display, "none");
             e.Row.Cells[12].Style.Add(HtmlTextWriterStyle.Display, "none");
             e.Row.Cells[13].Style.Add(HtmlTextWriterStyle.Display, "none");
-
-            HyperLink link = new HyperLink();
         }
     }
 
@@ -468,9 +464,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
     }
     protected void btn_Delete_Click(object sender, EventArgs e)
     {
-        int i = 0;
-
-        for (i = 0; i < gvw_Datos.Rows.Count; i++)
+        for (int i = 0; i < gvw_Datos.Rows.Count; i++)
         {
 
             // Column 14 holds the selection checkbox template; Controls[1] is taken as the
@@ -526,9 +520,6 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
             // their text stays readable on the server.
             e.Row.Cells[2].Style.Add(HtmlTextWriterStyle.Display, "none");
             e.Row.Cells[5].Style.Add(HtmlTextWriterStyle.Display, "none");
-
-
-            HyperLink link = new HyperLink();
         }
     }
     protected void btn_Aceptararchivo_Click(object sender, EventArgs e)
@@ -599,9 +590,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
     }
     protected void btn_Deletearchivo_Click(object sender, EventArgs e)
     {
-        int i = 0;
-
-        for (i = 0; i < gvw_adjuntos.Rows.Count; i++)
+        for (int i = 0; i < gvw_adjuntos.Rows.Count; i++)
         {
 
             // The attachments checkbox sits in column 7; Controls[1] must stay the CheckBox in
@@ -645,11 +634,9 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
     }
     private void CargarTemas()
     {
-        int iddoc;
         // Topics load only with a record code; called in Nuevo mode with an empty code,
         // Convert.ToInt32 would throw.
-        iddoc = Convert.ToInt32(txt_Codigo.Text);
-        gvw_Temas.DataSource = objIndicesTemasBL.ListarIndicesTemas(iddoc);
+        gvw_Temas.DataSource = objIndicesTemasBL.ListarIndicesTemas(Convert.ToInt32(txt_Codigo.Text));
         gvw_Temas.DataBind();
     }
     protected void gvw_Temas_SelectedIndexChanged(object sender, EventArgs e)
@@ -719,9 +706,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
     }
     protected void btn_Deletetema_Click(object sender, EventArgs e)
     {
-        int i = 0;
-
-        for (i = 0; i < gvw_Temas.Rows.Count; i++)
+        for (int i = 0; i < gvw_Temas.Rows.Count; i++)
         {
 
             // The topics checkbox is in column 5, and column 1 holds the link id passed to the

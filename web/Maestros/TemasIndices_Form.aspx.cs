@@ -236,8 +236,7 @@ public partial class Maestros_TemasIndices_Form : System.Web.UI.Page
 
     protected void btn_Delete_Click(object sender, EventArgs e)
     {
-        int i = 0;
-        for (i = 0; i < gvw_Datos.Rows.Count; i++)
+        for (int i = 0; i < gvw_Datos.Rows.Count; i++)
         {
             if (((CheckBox)gvw_Datos.Rows[i].Cells[5].Controls[1]).Checked)
             {
