@@ -195,17 +195,17 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
 
 
 
-        String strGuid= Guid.NewGuid().ToString().Replace("-", String.Empty) + System.IO.Path.GetExtension(file2.PostedFile.FileName);
-        DocumentoAdjunto_Temp  DocumentoAdjunto_Temp =  new DocumentoAdjunto_Temp ();
+        String newfilename= Guid.NewGuid().ToString().Replace("-", String.Empty) + System.IO.Path.GetExtension(file2.PostedFile.FileName);
+        DocumentoAdjunto_Temp adjunto =  new DocumentoAdjunto_Temp ();
 
-        DocumentoAdjunto_Temp.IdDocumento_Temp = new Guid(hdnId.Value);
-        DocumentoAdjunto_Temp.NombreArchivo = System.IO.Path.GetFileName(file2.PostedFile.FileName);
-        DocumentoAdjunto_Temp.NombreInterno = strGuid;
-        DocumentoAdjunto_Temp.Ruta =Constantes.Ruta() + strGuid;
+        adjunto.IdDocumento_Temp = new Guid(hdnId.Value);
+        adjunto.NombreArchivo = System.IO.Path.GetFileName(file2.PostedFile.FileName);
+        adjunto.NombreInterno = newfilename;
+        adjunto.Ruta =Constantes.Ruta() + newfilename;
        Boolean blnguarda = false;
        try
        {
-        file2.PostedFile.SaveAs(DocumentoAdjunto_Temp.Ruta);
+        file2.PostedFile.SaveAs(adjunto.Ruta);
         blnguarda = true;
        }
        catch (Exception ex1)
@@ -217,7 +217,7 @@ public partial class DocumentoAdjunto_Temp_Form : System.Web.UI.Page
         
         if (blnguarda == true)
         {
-            objDocumentoAdjunto_TempBL.InsertarDocumentoAdjunto_Temp(DocumentoAdjunto_Temp);
+            objDocumentoAdjunto_TempBL.InsertarDocumentoAdjunto_Temp(adjunto);
             Mensaje.MessageBox(Constantes.TraerMensajeInsercion(), this);
 
             LimpiarContDocumentoAdjunto_Temp();

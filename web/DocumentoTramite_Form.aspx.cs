@@ -129,11 +129,11 @@ public partial class DocumentoTramite_Form : System.Web.UI.Page
         string newfilename = Guid.NewGuid().ToString().Replace("-", string.Empty) + Path.GetExtension(file2.PostedFile.FileName);
 
         #region
-            DocumentoAdjunto_Temp objGrabarExcel = new DocumentoAdjunto_Temp();
-            objGrabarExcel.IdDocumento_Temp = new Guid(hdnId.Value);
-            objGrabarExcel.NombreArchivo = Path.GetFileName(file2.PostedFile.FileName);
-            objGrabarExcel.NombreInterno = newfilename;
-            objGrabarExcel.Ruta = Constantes.Ruta() + newfilename;
+            DocumentoAdjunto_Temp adjunto = new DocumentoAdjunto_Temp();
+            adjunto.IdDocumento_Temp = new Guid(hdnId.Value);
+            adjunto.NombreArchivo = Path.GetFileName(file2.PostedFile.FileName);
+            adjunto.NombreInterno = newfilename;
+            adjunto.Ruta = Constantes.Ruta() + newfilename;
         
 
         #endregion
@@ -142,7 +142,7 @@ public partial class DocumentoTramite_Form : System.Web.UI.Page
 
         try
         {
-            file2.PostedFile.SaveAs(objGrabarExcel.Ruta);
+            file2.PostedFile.SaveAs(adjunto.Ruta);
             salvoOk = true;
         }
         catch (Exception ex)
@@ -155,7 +155,7 @@ public partial class DocumentoTramite_Form : System.Web.UI.Page
             if (!salvoOk)
                 return;
 
-            objDocumentoAdjunto_TempBL.InsertarDocumentoAdjunto_Temp(objGrabarExcel);
+            objDocumentoAdjunto_TempBL.InsertarDocumentoAdjunto_Temp(adjunto);
 
             Mensaje.MessageBox(Constantes.TraerMensajeInsercion(), this);
             LimpiarContDocumentoAdjunto_Temp();

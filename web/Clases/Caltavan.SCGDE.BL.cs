@@ -102,7 +102,7 @@ namespace Caltavan.SCGDE.BL
 
     public class TipoDocumentoBL
     {
-        public List<TipoDocumento> ListarTipoDocumento2()
+        public List<TipoDocumento> ListarTipoDocumento()
         {
             return Conexion.Listar<TipoDocumento>("select IdTipo, Descripcion from TipoDocumento order by Descripcion");
         }

@@ -182,14 +182,14 @@ public partial class Maestros_Cargas_Form : System.Web.UI.Page
     private bool ExecuteMigracion()
     {
         //Arma data para asociarla a documento
-        string[] dirs = Directory.GetFiles(txtFolder.Text);
+        string[] files = Directory.GetFiles(txtFolder.Text);
 
         string cmd, ruta = string.Empty, nota = string.Empty;
 
         FileInfo fileInf;
-        foreach (string directoryName in dirs)
+        foreach (string fileName in files)
         {
-            fileInf = new FileInfo(directoryName);
+            fileInf = new FileInfo(fileName);
             fileInf.Name.Replace(fileInf.Extension, string.Empty);
 
             Guid idTemporal = Guid.NewGuid();
@@ -210,10 +210,10 @@ public partial class Maestros_Cargas_Form : System.Web.UI.Page
             }
 
 
-            int Index2 = ruta.Length - firstIndex;
+            int restLength = ruta.Length - firstIndex;
 
             // A name without a number marker gives no code.
-            string CodigoDocumento = firstIndex == -1 ? string.Empty : ruta.Substring(firstIndex + 2, Index2 - 2);
+            string CodigoDocumento = firstIndex == -1 ? string.Empty : ruta.Substring(firstIndex + 2, restLength - 2);
             CodigoDocumento = CodigoDocumento.Trim();
 
             CodigoDocumento = CodigoDocumento.Substring(0, Math.Min(8, CodigoDocumento.Length));

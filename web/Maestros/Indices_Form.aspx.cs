@@ -90,7 +90,7 @@ public partial class Maestros_Indices_Form : System.Web.UI.Page ,System.Web.Sess
         
         this.ddl_TipoDoc.DataTextField = "Descripcion";
         this.ddl_TipoDoc.DataValueField = "IdTipo";
-        this.ddl_TipoDoc.DataSource = new TipoDocumentoBL().ListarTipoDocumento2();
+        this.ddl_TipoDoc.DataSource = new TipoDocumentoBL().ListarTipoDocumento();
         this.ddl_TipoDoc.DataBind();
         Util.AgregarSeleccione(ddl_TipoDoc);
 
